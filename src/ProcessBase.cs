@@ -69,6 +69,9 @@ namespace FennoRa.Model
                 mCommand.WaitForExit();
                 mCommand.OutputDataReceived -= handler;
             }
+
+            // The script has run; remove it so the workspace does not fill with them.
+            tBatchFile.Delete();
         }
     }
 }

@@ -47,6 +47,7 @@ namespace FennoRa.Tests
 
             Assert.Equal(0, RunWith(method));
             Assert.Equal(tRom, File.ReadAllBytes(Path.Combine(mWorkspace, "flash.bin")));
+            Assert.Empty(Directory.GetFiles(mWorkspace, "*.cmd"));
         }
 
         [Fact]
