@@ -47,27 +47,27 @@ namespace FennoRa.Model
             File.WriteAllText(tBatchFile.FullName, tLog.Trim());
 
             // Execute
-            using (var mCommand = new Process())
+            using (var tCommand = new Process())
             {
-                mCommand.StartInfo.FileName = "cmd.exe";
+                tCommand.StartInfo.FileName = "cmd.exe";
                 // The path is quoted so a workspace folder with spaces still reaches cmd /c as one
                 // argument.
-                mCommand.StartInfo.Arguments = "/c \"" + tBatchFile.FullName + "\"";
-                mCommand.StartInfo.RedirectStandardOutput = true;
-                mCommand.StartInfo.RedirectStandardError = true;
-                mCommand.StartInfo.UseShellExecute = false;
-                mCommand.StartInfo.CreateNoWindow = true;
-                mCommand.OutputDataReceived += handler;
-                mCommand.Start();
-                mCommand.BeginOutputReadLine();
+                tCommand.StartInfo.Arguments = "/c \"" + tBatchFile.FullName + "\"";
+                tCommand.StartInfo.RedirectStandardOutput = true;
+                tCommand.StartInfo.RedirectStandardError = true;
+                tCommand.StartInfo.UseShellExecute = false;
+                tCommand.StartInfo.CreateNoWindow = true;
+                tCommand.OutputDataReceived += handler;
+                tCommand.Start();
+                tCommand.BeginOutputReadLine();
                 // Stderr is read asynchronously but has no handler; reading it keeps the child
                 // from blocking on a full error pipe.
-                mCommand.BeginErrorReadLine();
+                tCommand.BeginErrorReadLine();
 
                 // WaitForExit with no timeout also waits for redirected output to drain, so all
                 // handler calls finish before the handler is detached.
-                mCommand.WaitForExit();
-                mCommand.OutputDataReceived -= handler;
+                tCommand.WaitForExit();
+                tCommand.OutputDataReceived -= handler;
             }
 
             // The script has run; remove it so the workspace does not fill with them.
