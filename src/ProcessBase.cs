@@ -13,7 +13,7 @@ namespace FennoRa.Model
             DataReceivedEventHandler handler = null)
         {
             // Lines are joined with CRLF so cmd.exe reads the script as one command per line.
-            var tLog = string.Join("\r\n", vCommand);
+            var tScript = string.Join("\r\n", vCommand);
 
             if (handler == null)
             {
@@ -44,7 +44,7 @@ namespace FennoRa.Model
 
             // The file name is a fresh Guid so concurrent or repeated runs never overwrite each
             // other's script.
-            File.WriteAllText(tBatchFile.FullName, tLog.Trim());
+            File.WriteAllText(tBatchFile.FullName, tScript.Trim());
 
             // Execute
             using (var tCommand = new Process())
